@@ -3,7 +3,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Windows;
 using System.Windows.Controls;
@@ -34,7 +33,7 @@ namespace Telerik.Windows
                 if (handlers.TryGetValue(current, out var list))
                     foreach (var entry in list)
                         if (entry.routedEvent == routedEvent && (entry.handledEventsToo || !e.Handled))
-                            entry.handler.Method.Invoke(entry.handler.Target, BindingFlags.DoNotWrapExceptions, null, new object[] { current, e }, null);
+                            ((dynamic)entry.handler)(current, (dynamic)e);
         }
     }
 }
@@ -150,23 +149,23 @@ namespace Telerik.Windows.Controls.DragDrop
         /// <summary>Host: the user presses on the source and holds the pointer over the destination.</summary>
         public static DragDropOptions DragOver(UIElement source, UIElement destination)
         {
-            var options = new DragDropOptions { Source = source, Status = DragStatus.DragQuery };
-            var dragQuery = new DragDropQueryEventArgs { Options = options };
-            RoutedEventExtensions.Raise(source, DragQueryEvent, dragQuery);
-            if (dragQuery.QueryResult != true) return options;
-
+            var options = new DragDropOptions { Source = source };
+            if (!Query(source, DragQueryEvent, options, DragStatus.DragQuery)) return options;
             options.Destination = destination;
-            options.Status = DragStatus.DropDestinationQuery;
-            var destinationQuery = new DragDropQueryEventArgs { Options = options };
-            RoutedEventExtensions.Raise(destination, DropQueryEvent, destinationQuery);
-            options.Status = DragStatus.DropSourceQuery;
-            var sourceQuery = new DragDropQueryEventArgs { Options = options };
-            RoutedEventExtensions.Raise(source, DragQueryEvent, sourceQuery);
-
-            options.Status = destinationQuery.QueryResult == true && sourceQuery.QueryResult == true ? DragStatus.DropPossible : DragStatus.DropImpossible;
+            bool destinationAgrees = Query(destination, DropQueryEvent, options, DragStatus.DropDestinationQuery);
+            bool sourceAgrees = Query(source, DragQueryEvent, options, DragStatus.DropSourceQuery);
+            options.Status = destinationAgrees && sourceAgrees ? DragStatus.DropPossible : DragStatus.DropImpossible;
             RoutedEventExtensions.Raise(destination, DropInfoEvent, new DragDropEventArgs { Options = options });
             RoutedEventExtensions.Raise(source, DragInfoEvent, new DragDropEventArgs { Options = options });
             return options;
+        }
+
+        static bool Query(UIElement element, RoutedEvent routedEvent, DragDropOptions options, DragStatus status)
+        {
+            options.Status = status;
+            var e = new DragDropQueryEventArgs { Options = options };
+            RoutedEventExtensions.Raise(element, routedEvent, e);
+            return e.QueryResult == true;
         }
     }
 }

@@ -184,7 +184,7 @@ namespace silverlightDragNDrop
 
         private void OnSelect(object sender, RoutedEventArgs e) 
         { 
-            // The path is built from folder names joined by "|", and the call's result is used
+            // The path is built from folder Ids joined by "|", and the call's result is used
             // without a null check.
             RadTreeViewItem tvi = Tree.GetItemByPath("1|3", "|"); 
             tvi.IsSelected = true; 
