@@ -40,8 +40,9 @@ namespace System.Windows
             Deployment.Current.Dispatcher.Run(() =>
             {
                 Startup?.Invoke(this, new StartupEventArgs());
-                foreach (UIElement element in built.ToList()) element.RaiseLoaded();
+                UIElement[] loaded = built.ToArray();
                 built.Clear();
+                foreach (UIElement element in loaded) element.RaiseLoaded();
             });
         }
 
