@@ -40,5 +40,6 @@ DragOnto("1|2", DropPosition.Before);
 
 Console.WriteLine("Selected folder: " + NameOf(Folders(tree.Items, 0).Single(folder => folder.item.IsSelected).item));
 
-Console.WriteLine("Drag onto the tree itself:");
-Deployment.Current.Dispatcher.Run(() => RadDragAndDropManager.DragOver(grid, tree));
+DragDropOptions onTree = null;
+Deployment.Current.Dispatcher.Run(() => onTree = RadDragAndDropManager.DragOver(grid, tree));
+Console.WriteLine("Drag onto the tree itself: " + onTree.Status);

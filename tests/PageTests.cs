@@ -65,7 +65,7 @@ public class PageTests
     public void DropsOutsideAStaffFolderAreRefused()
     {
         grid.SelectedItems.Add(grid.ItemsSource.Cast<Employee>().First());
-        foreach (DragDropOptions options in new[] { DragOnto("1|3", DropPosition.Inside), DragOnto("1|2", DropPosition.Before), DragOnto("1", DropPosition.After) })
+        foreach (DragDropOptions options in new[] { DragOnto("1|3", DropPosition.Inside), DragOnto("1|2", DropPosition.Before), DragOnto("1", DropPosition.After), DragOnto(tree) })
         {
             Assert.Equal(DragStatus.DropImpossible, options.Status);
             Assert.Equal("/images/close.png", Cue(options));
@@ -88,20 +88,20 @@ public class PageTests
     }
 
     [Fact]
-    public void DropOntoTheTreeIsReportedToThePage()
+    public void UnhandledErrorIsReportedToThePage()
     {
         TextWriter console = Console.Out;
         var page = new StringWriter();
         Console.SetOut(page);
         try
         {
-            DragOnto(tree);
+            Deployment.Current.Dispatcher.Run(() => throw new InvalidOperationException("Lost \"row\""));
         }
         finally
         {
             Console.SetOut(console);
         }
-        Assert.StartsWith("throw new Error(\"Unhandled Error in Silverlight Application " + new NullReferenceException().Message, page.ToString());
+        Assert.StartsWith("throw new Error(\"Unhandled Error in Silverlight Application Lost 'row'", page.ToString());
         Assert.Equal(DragStatus.DropPossible, DragOnto("1|2", DropPosition.Inside).Status);
     }
 }

@@ -81,7 +81,7 @@ namespace silverlightDragNDrop
                 }
                     // The result set above is overwritten here, so a drop depends only on the
                     // folder's flag and the drop position.
-                    TreeViewFolder reportstructure = destinationItem.Item as TreeViewFolder;
+                    TreeViewFolder reportstructure = destinationItem?.Item as TreeViewFolder;
                     if (reportstructure == null)
                     {
                         e.QueryResult = false;
