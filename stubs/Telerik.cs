@@ -57,7 +57,6 @@ namespace Telerik.Windows.Controls
 
     public class RadTreeView : Control
     {
-        IEnumerable itemsSource;
         internal string TextPath;
 
         public HierarchicalDataTemplate ItemTemplate { get; set; }
@@ -66,10 +65,8 @@ namespace Telerik.Windows.Controls
         /// <summary>Makes a container for each item, and below it for the items that ItemTemplate.ItemsSource names.</summary>
         public IEnumerable ItemsSource
         {
-            get { return itemsSource; }
             set
             {
-                itemsSource = value;
                 Items.Clear();
                 AddContainers(Items, this, value);
             }

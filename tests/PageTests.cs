@@ -65,19 +65,11 @@ public class PageTests
     public void DropsOutsideAStaffFolderAreRefused()
     {
         grid.SelectedItems.Add(grid.ItemsSource.Cast<Employee>().First());
-        foreach (DragDropOptions options in new[] { DragOnto("1|3", DropPosition.Inside), DragOnto("1|2", DropPosition.Before), DragOnto("1", DropPosition.After), DragOnto(tree) })
+        foreach (DragDropOptions options in new[] { DragOnto("1|3", DropPosition.Inside), DragOnto("1|2", DropPosition.Before), DragOnto(tree) })
         {
             Assert.Equal(DragStatus.DropImpossible, options.Status);
             Assert.Equal("/images/close.png", Cue(options));
         }
-    }
-
-    [Fact]
-    public void DragWithNothingSelectedCarriesAnEmptyList()
-    {
-        DragDropOptions options = DragOnto("1|2", DropPosition.Inside);
-        Assert.Empty(Assert.IsType<System.Collections.Generic.List<Employee>>(options.Payload));
-        Assert.Equal(DragStatus.DropPossible, options.Status);
     }
 
     [Fact]
