@@ -91,7 +91,7 @@ namespace silverlightDragNDrop
                         // A drop is allowed only inside a folder that can hold staff, never before
                         // or after it; for example, dropping inside Inbox is allowed but inside
                         // Outbox is not.
-                        e.QueryResult = reportstructure.CanCotnainEmployees && destinationItem.DropPosition == DropPosition.Inside;
+                        e.QueryResult = reportstructure.CanContainEmployees && destinationItem.DropPosition == DropPosition.Inside;
                     }
             }
         }
@@ -152,7 +152,7 @@ namespace silverlightDragNDrop
             TreeViewFolder root = new TreeViewFolder();
             root.Id = 1;
             root.Name = "Personal Folder";
-            root.CanCotnainEmployees = true;
+            root.CanContainEmployees = true;
 
             TreeViewFolder folderchild = new TreeViewFolder();
             folderchild.Id = 2;
@@ -160,7 +160,7 @@ namespace silverlightDragNDrop
             root.Children.Add(folderchild);
             // Root and Inbox accept staff; Outbox, SentItems and DeletedItems keep the default
             // false and reject drops.
-            folderchild.CanCotnainEmployees = true;
+            folderchild.CanContainEmployees = true;
 
             TreeViewFolder folderchild1 = new TreeViewFolder();
             folderchild1.Id = 3;

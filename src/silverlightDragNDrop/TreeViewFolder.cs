@@ -7,7 +7,7 @@ using System.Windows.Media.Animation;
 namespace silverlightDragNDrop
 {
     /// <summary>
-    /// A folder node in the tree; only folders with CanCotnainEmployees set accept dropped staff.
+    /// A folder node in the tree; only folders with CanContainEmployees set accept dropped staff.
     /// </summary>
     public class TreeViewFolder
     {
@@ -18,7 +18,7 @@ namespace silverlightDragNDrop
         /// once and never replaced.
         /// </summary>
         private ObservableCollection<object> children;     
-        private bool b;
+        private bool canContainEmployees;
      
         public TreeViewFolder()
         { 
@@ -41,10 +41,10 @@ namespace silverlightDragNDrop
         /// Read by the drop query to decide whether staff may be dropped inside this folder;
         /// defaults to false.
         /// </summary>
-        public bool CanCotnainEmployees
+        public bool CanContainEmployees
         {
-            get { return b; }
-            set { b = value; }
+            get { return canContainEmployees; }
+            set { canContainEmployees = value; }
         }
  
         public IList<object> Children
