@@ -81,8 +81,8 @@ namespace silverlightDragNDrop
                 }
                     // The result set above is overwritten here, so a drop depends only on the
                     // folder's flag and the drop position.
-                    TreeViewFolder reportstructure = destinationItem?.Item as TreeViewFolder;
-                    if (reportstructure == null)
+                    TreeViewFolder folder = destinationItem?.Item as TreeViewFolder;
+                    if (folder == null)
                     {
                         e.QueryResult = false;
                     }
@@ -91,7 +91,7 @@ namespace silverlightDragNDrop
                         // A drop is allowed only inside a folder that can hold staff, never before
                         // or after it; for example, dropping inside Inbox is allowed but inside
                         // Outbox is not.
-                        e.QueryResult = reportstructure.CanContainEmployees && destinationItem.DropPosition == DropPosition.Inside;
+                        e.QueryResult = folder.CanContainEmployees && destinationItem.DropPosition == DropPosition.Inside;
                     }
             }
         }
@@ -154,28 +154,28 @@ namespace silverlightDragNDrop
             root.Name = "Personal Folder";
             root.CanContainEmployees = true;
 
-            TreeViewFolder folderchild = new TreeViewFolder();
-            folderchild.Id = 2;
-            folderchild.Name = "Inbox";
-            root.Children.Add(folderchild);
+            TreeViewFolder inbox = new TreeViewFolder();
+            inbox.Id = 2;
+            inbox.Name = "Inbox";
+            root.Children.Add(inbox);
             // Root and Inbox accept staff; Outbox, SentItems and DeletedItems keep the default
             // false and reject drops.
-            folderchild.CanContainEmployees = true;
+            inbox.CanContainEmployees = true;
 
-            TreeViewFolder folderchild1 = new TreeViewFolder();
-            folderchild1.Id = 3;
-            folderchild1.Name = "Outbox";
-            root.Children.Add(folderchild1);
+            TreeViewFolder outbox = new TreeViewFolder();
+            outbox.Id = 3;
+            outbox.Name = "Outbox";
+            root.Children.Add(outbox);
 
-            TreeViewFolder folderchild2 = new TreeViewFolder();
-            folderchild2.Id = 4;
-            folderchild2.Name = "SentItems";
-            root.Children.Add(folderchild2);
+            TreeViewFolder sentItems = new TreeViewFolder();
+            sentItems.Id = 4;
+            sentItems.Name = "SentItems";
+            root.Children.Add(sentItems);
 
-            TreeViewFolder folderchild3 = new TreeViewFolder();
-            folderchild3.Id = 5;
-            folderchild3.Name = "DeletedItems";
-            root.Children.Add(folderchild3);
+            TreeViewFolder deletedItems = new TreeViewFolder();
+            deletedItems.Id = 5;
+            deletedItems.Name = "DeletedItems";
+            root.Children.Add(deletedItems);
 
             folders.Add(root);
 
