@@ -40,8 +40,6 @@ namespace Telerik.Windows
 
 namespace Telerik.Windows.Controls
 {
-    public class RadGridView : Control { }
-
     public enum DropPosition { Before, Inside, After }
 
     public class HierarchicalDataTemplate

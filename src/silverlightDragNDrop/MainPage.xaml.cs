@@ -105,10 +105,8 @@ namespace silverlightDragNDrop
             if (e.Options.Status == DragStatus.DragQuery)
             {
                 e.QueryResult = true;
-                RadGridView grid = sender as RadGridView;
                 // If nothing is selected the payload is an empty list.
-                List<Employee> queryResult = GridView1.SelectedItems.Cast<Employee>().ToList();
-                e.Options.Payload = queryResult;
+                e.Options.Payload = GridView1.SelectedItems.Cast<Employee>().ToList();
                 e.Options.ArrowCue = RadDragAndDropManager.GenerateArrowCue();
                 // The starting cue is the person picture; OnDropInfo swaps it while hovering.
                 Image image = new Image { Source = new BitmapImage(new Uri("/images/person.png", UriKind.RelativeOrAbsolute)) };
