@@ -26,12 +26,17 @@ foreach (var (item, depth) in Folders(tree.Items, 0))
 
 grid.SelectedItems.Add(grid.ItemsSource.Cast<Employee>().First());
 grid.SelectedItems.Add(grid.ItemsSource.Cast<Employee>().Last());
+DragDropOptions DragOver(UIElement destination)
+{
+    DragDropOptions options = null;
+    Deployment.Current.Dispatcher.Run(() => options = RadDragAndDropManager.DragOver(grid, destination));
+    return options;
+}
 void DragOnto(string path, DropPosition position)
 {
     RadTreeViewItem item = tree.GetItemByPath(path, "|");
     item.DropPosition = position;
-    DragDropOptions options = null;
-    Deployment.Current.Dispatcher.Run(() => options = RadDragAndDropManager.DragOver(grid, item));
+    DragDropOptions options = DragOver(item);
     Console.WriteLine($"{NameOf(item)} ({position}): {options.Status}, cue {((Image)options.DragCue).Source.UriSource}");
 }
 DragOnto("1|2", DropPosition.Inside);
@@ -40,6 +45,4 @@ DragOnto("1|2", DropPosition.Before);
 
 Console.WriteLine("Selected folder: " + NameOf(Folders(tree.Items, 0).Single(folder => folder.item.IsSelected).item));
 
-DragDropOptions onTree = null;
-Deployment.Current.Dispatcher.Run(() => onTree = RadDragAndDropManager.DragOver(grid, tree));
-Console.WriteLine("Drag onto the tree itself: " + onTree.Status);
+Console.WriteLine("Drag onto the tree itself: " + DragOver(tree).Status);

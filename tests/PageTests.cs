@@ -18,8 +18,9 @@ public class PageTests
     public PageTests()
     {
         app.Start();
-        grid = (DataGrid)((MainPage)app.RootVisual).FindName("GridView1");
-        tree = (RadTreeView)((MainPage)app.RootVisual).FindName("Tree");
+        var page = (MainPage)app.RootVisual;
+        grid = (DataGrid)page.FindName("GridView1");
+        tree = (RadTreeView)page.FindName("Tree");
     }
 
     [Fact]
